@@ -1,0 +1,34 @@
+using System;
+using System.Text;
+using System.Reflection;
+
+namespace Alrato.Telamon.Framework.General.Helper.RuntimeDebug
+{
+    public static class ObjectDump
+    {
+        private static string ObjectPropertyToString(object obj)
+        {
+            StringBuilder sb = new StringBuilder();
+
+            if (obj == null)
+            {
+                sb.AppendLine("object is null");
+                return sb.ToString();
+            }
+
+            PropertyInfo[] arrayPropertyInfo;
+
+            arrayPropertyInfo = obj.GetType().GetProperties();
+
+            foreach (PropertyInfo objPropInfo in arrayPropertyInfo)
+            {
+                object objValue = objPropInfo.GetValue(obj, null);
+
+                sb.AppendLine(String.Format("{0}[{1}]={2}", objPropInfo.Name, objPropInfo.PropertyType.ToString(),
+                    (objValue != null ? objValue.ToString() : "NULL")));
+            }
+
+            return sb.ToString();
+        }
+    }
+}
