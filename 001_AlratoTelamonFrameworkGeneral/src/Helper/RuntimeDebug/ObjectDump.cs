@@ -6,7 +6,7 @@ namespace Alrato.Telamon.Framework.General.Helper.RuntimeDebug
 {
     public static class ObjectDump
     {
-        private static string ObjectPropertyToString(object obj)
+        public static string ObjectPropertyToString(object obj)
         {
             StringBuilder sb = new StringBuilder();
 
