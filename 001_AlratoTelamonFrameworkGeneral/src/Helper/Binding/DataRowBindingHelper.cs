@@ -17,6 +17,10 @@ namespace Alrato.Telamon.Framework.General.Helper.Binding
 
         void Table_ColumnChanged(object sender, DataColumnChangeEventArgs e)
         {
+            if (e.Row != dataRow)
+            {
+                return;
+            }
             this.iBindingHelper.OnPropertyChanged(dataRow, new PropertyChangedEventArgs(e.Column.ColumnName));
         }
     }
