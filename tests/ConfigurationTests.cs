@@ -80,11 +80,14 @@ namespace Alrato.Telamon.Framework.General.Tests
     public class CountingSection : SectionHandler<string>
     {
         public int Calls;
+        public bool Fail;
         public CountingSection(string sectionName) : base(sectionName) { }
 
         protected override string GetValue(string value)
         {
             Calls++;
+            if (Fail)
+                throw new FormatException(value);
             return value.ToUpperInvariant();
         }
     }
@@ -193,6 +196,10 @@ namespace Alrato.Telamon.Framework.General.Tests
 
             SectionManager.ReloadAllSections();
             Assert.Equal(4, counting.Calls);
+            Assert.Equal(new[] { "ONE", "TWO" }, new[] { counting["k1"], counting["k2"] });
+            counting.Fail = true;
+            Assert.Throws<FormatException>(() => SectionManager.ReloadAllSections());
+            counting.Fail = false;
             Assert.Equal(new[] { "ONE", "TWO" }, new[] { counting["k1"], counting["k2"] });
 
             var optional = new OptionalStrings("missingOptional");

@@ -33,12 +33,12 @@ namespace Alrato.Telamon.Framework.General.Configuration
 		void ISectionHandler.AcquireConfigurationSettings()
 		{
 			NameValueCollection sectionData = null;
-			// The lock is held across clear and refill so readers of this lock never see a
+			Dictionary<string, TValue> loaded = new Dictionary<string, TValue>();
+			// The lock is held across the read and the refill so readers never see a
 			// half-filled dictionary.
 			lock (nameValues)
 			{
-				// On a reload that then throws, the dictionary stays empty.
-				nameValues.Clear();
+				// A load that throws leaves the previous values in place.
 				try
 				{
 					sectionData = (NameValueCollection)ConfigurationManager.GetSection(SectionName);
@@ -60,10 +60,13 @@ namespace Alrato.Telamon.Framework.General.Configuration
 					SectionFound = true;
 					foreach (string key in sectionData.AllKeys)
 					{
-						// A GetValue exception stops the load part way, leaving only the earlier
-						// keys.
-						nameValues.Add(key, GetValue(sectionData[key]));
+						loaded.Add(key, GetValue(sectionData[key]));
 					}
+				}
+				nameValues.Clear();
+				foreach (KeyValuePair<string, TValue> pair in loaded)
+				{
+					nameValues.Add(pair.Key, pair.Value);
 				}
 			}
 		}
@@ -85,7 +88,7 @@ namespace Alrato.Telamon.Framework.General.Configuration
 		public List<string> Names
 		{
 			// Returns a copy, so callers may change it freely.
-			get { return new List<string>(nameValues.Keys); }
+			get { lock (nameValues) { return new List<string>(nameValues.Keys); } }
 		}
 
 		public bool SectionFound { get; private set; }
@@ -95,13 +98,19 @@ namespace Alrato.Telamon.Framework.General.Configuration
 			get
 			{
 				// Throws KeyNotFoundException for an unknown name; use ContainsName first.
-				return nameValues[name];
+				lock (nameValues)
+				{
+					return nameValues[name];
+				}
 			}
 		}
 
 		public bool ContainsName(string name)
 		{
-			return nameValues.ContainsKey(name);
+			lock (nameValues)
+			{
+				return nameValues.ContainsKey(name);
+			}
 		}
 	}
 }

@@ -27,14 +27,16 @@ namespace Alrato.Telamon.Framework.General.Configuration
 
 		public static void ReloadAllSections()
 		{
-			// Enumerated without the lock, so registering a handler meanwhile throws from the
-			// enumerator.
-			foreach (var key in handlers.Keys)
+			// Enumerated under the lock, so a handler registered meanwhile waits for the reload.
+			lock (handlers)
 			{
-				// Refresh first so the next GetSection rereads the file instead of the cached
-				// copy.
-				ConfigurationManager.RefreshSection(key);
-				handlers[key].AcquireConfigurationSettings();
+				foreach (var key in handlers.Keys)
+				{
+					// Refresh first so the next GetSection rereads the file instead of the cached
+					// copy.
+					ConfigurationManager.RefreshSection(key);
+					handlers[key].AcquireConfigurationSettings();
+				}
 			}
 		}
 	}
