@@ -109,7 +109,9 @@ namespace Alrato.Telamon.Framework.General.Tests
         {
             var payload = new Payload { Name = "p", Values = new List<int> { 1, 2, 3 } };
             var file = Path.Combine(root.FullName, "payload.bin");
+            File.WriteAllBytes(file, new byte[4096]);
             BinarySerialization.ObjectToFile(payload, file);
+            Assert.Equal(BinarySerialization.ObjectToBinary(payload), File.ReadAllBytes(file));
             var compressed = BinarySerialization.ObjectToCompressedBinary(payload);
 
             foreach (var copy in new[] {

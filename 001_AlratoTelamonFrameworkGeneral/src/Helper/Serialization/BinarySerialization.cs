@@ -67,7 +67,7 @@ namespace Alrato.Telamon.Framework.General.Helper.Serialization
         /// <param name="fileName"></param>
         public static void ObjectToFile(object obj, String fileName)
         {
-            using(System.IO.FileStream file = File.OpenWrite(fileName)){
+            using(System.IO.FileStream file = File.Create(fileName)){
                 WriteObjectInStream(obj, file);
             }
         }
@@ -151,22 +151,28 @@ namespace Alrato.Telamon.Framework.General.Helper.Serialization
             var tempFile = System.IO.Path.GetTempFileName();
             File.Delete(tempFile);
 
-            using (System.IO.FileStream fileStream = File.OpenWrite(tempFile))
+            try
             {
-                using (System.IO.MemoryStream inputStream = new MemoryStream(bytes))
-                using (System.IO.Compression.GZipStream zipStream =
-                    new System.IO.Compression.GZipStream(inputStream, System.IO.Compression.CompressionMode.Decompress, true))
+                using (System.IO.FileStream fileStream = File.OpenWrite(tempFile))
                 {
-                    StreamHelper.Copy(zipStream, fileStream);
-                    zipStream.Flush();
-                    zipStream.Close();
+                    using (System.IO.MemoryStream inputStream = new MemoryStream(bytes))
+                    using (System.IO.Compression.GZipStream zipStream =
+                        new System.IO.Compression.GZipStream(inputStream, System.IO.Compression.CompressionMode.Decompress, true))
+                    {
+                        StreamHelper.Copy(zipStream, fileStream);
+                        zipStream.Flush();
+                        zipStream.Close();
+                    }
                 }
+
+                GC.Collect();
+
+                result = FileToObject<TObject>(tempFile);
             }
-
-            GC.Collect();
-
-            result = FileToObject<TObject>(tempFile);
-            File.Delete(tempFile);
+            finally
+            {
+                File.Delete(tempFile);
+            }
 
             return result;
         }
