@@ -59,6 +59,9 @@ namespace Alrato.Telamon.Framework.General.Tests
 
             row["Name"] = "x";
             row["Amount"] = 3;
+            var other = table.NewRow();
+            table.Rows.Add(other);
+            other["Name"] = "y";
 
             Assert.Equal(new[] { "Name", "Amount" }, changed);
         }
@@ -183,16 +186,17 @@ namespace Alrato.Telamon.Framework.General.Tests
         [Fact]
         public void StartParametersFromArgsAndQuery()
         {
-            var fromArgs = AppParameters.CreateFromArgs(new[] { "mode=fast", "verbose" });
+            var fromArgs = AppParameters.CreateFromArgs(new[] { "mode=fast", "verbose", "db=Server=x;Port=1" });
             Assert.Same(fromArgs, StartParameters.Instance);
             Assert.True(fromArgs.HasParameter("verbose"));
             Assert.Null(fromArgs.GetParameter("verbose"));
             Assert.Equal("fast", fromArgs.GetParameter("mode"));
+            Assert.Equal("Server=x;Port=1", fromArgs.GetParameter("db"));
             Assert.False(fromArgs.HasParameter("other"));
 
-            var fromQuery = AppParameters.CreateFromQuery("?a=1&b=x");
+            var fromQuery = AppParameters.CreateFromQuery("?a=1&b=x&flag");
             Assert.Same(fromQuery, AppParameters.TypedInstance);
-            Assert.Equal(new Dictionary<string, string> { { "a", "1" }, { "b", "x" } }, fromQuery);
+            Assert.Equal(new Dictionary<string, string> { { "a", "1" }, { "b", "x" }, { "flag", null } }, fromQuery);
 
             Assert.Empty(AppParameters.CreateFromQuery(""));
             Assert.Empty(AppParameters.CreateFromQuery("?"));

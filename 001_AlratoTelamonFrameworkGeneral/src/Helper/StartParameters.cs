@@ -55,6 +55,15 @@ namespace Alrato.Telamon.Framework.General.Helper
             String[] names = nameValues.AllKeys;
             foreach (String name in names)
             {
+                if (name == null)
+                {
+                    // parameters without '=' come under the null key; like args, they are names without a value
+                    foreach (String flag in nameValues.GetValues(name))
+                    {
+                        startParameter.Add(flag, null);
+                    }
+                    continue;
+                }
                 startParameter.Add(name, nameValues[name]);
             }
 
@@ -79,7 +88,11 @@ namespace Alrato.Telamon.Framework.General.Helper
 
             foreach (String arg in args)
             {
-                String[] nameValue = arg.Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
+                String[] nameValue = arg.Split(new char[] { '=' }, 2, StringSplitOptions.RemoveEmptyEntries);
+                if (nameValue.Length == 0)
+                {
+                    continue;
+                }
                 String name = nameValue[0];
                 String value = (nameValue.Length == 2 ? nameValue[1] : null);
                 startParameter.Add(name, value);
