@@ -63,10 +63,10 @@ namespace Alrato.Telamon.Framework.General.Extensions
             settings.Indent = true;
             settings.NewLineOnAttributes = false;
             settings.OmitXmlDeclaration = true;
-            System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(filePath, settings);
-
-            xDocument.Save(writer);
-            writer.Close();
+            using (System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(filePath, settings))
+            {
+                xDocument.Save(writer);
+            }
         }        
 
     }

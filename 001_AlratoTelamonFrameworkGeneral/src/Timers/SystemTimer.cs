@@ -34,9 +34,10 @@ namespace Alrato.Telamon.Framework.General.Timers
             are.Set();
 
             // fire event externally
-            if(tickHandler != null)
+            Delegate_Tick handler = tickHandler;
+            if(handler != null)
 			{
-				tickHandler();
+				handler();
 			}
 
 			AfterTickEvent();

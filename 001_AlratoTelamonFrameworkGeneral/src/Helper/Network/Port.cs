@@ -39,7 +39,7 @@ namespace Alrato.Telamon.Framework.General.Helper.Network
                 port = rnd.Next(from, to);
             }
 
-            if (attempts == maxAttempts)
+            if (!CheckPortAvailability(port, endPoints))
             {
                 throw new ApplicationException("Could Not Find an Available Port Between (" +
                     from.ToString() + "-" + to.ToString() + ") After " + attempts.ToString() + " Attempts");
