@@ -56,10 +56,10 @@ namespace Alrato.Telamon.Framework.General.Helper
 
         public static Decimal? StringToDecimalNullable(String value)
         {
-            Decimal dateTime;
-            if (TryStringToDecimal(value, out dateTime))
+            Decimal number;
+            if (TryStringToDecimal(value, out number))
             {
-                return dateTime;
+                return number;
             }
             return null;
         }
@@ -84,10 +84,10 @@ namespace Alrato.Telamon.Framework.General.Helper
 
         public static float? StringToFloatNullable(String value)
         {
-            float dateTime;
-            if (TryStringToFloat(value, out dateTime))
+            float number;
+            if (TryStringToFloat(value, out number))
             {
-                return dateTime;
+                return number;
             }
             return null;
         }
@@ -112,10 +112,10 @@ namespace Alrato.Telamon.Framework.General.Helper
 
         public static double? StringToDoubleNullable(String value)
         {
-            double dateTime;
-            if (TryStringToDouble(value, out dateTime))
+            double number;
+            if (TryStringToDouble(value, out number))
             {
-                return dateTime;
+                return number;
             }
             return null;
         }
@@ -140,10 +140,10 @@ namespace Alrato.Telamon.Framework.General.Helper
 
         public static int? StringToIntNullable(String value)
         {
-            int dateTime;
-            if (TryStringToInt(value, out dateTime))
+            int number;
+            if (TryStringToInt(value, out number))
             {
-                return dateTime;
+                return number;
             }
             return null;
         }
@@ -168,10 +168,10 @@ namespace Alrato.Telamon.Framework.General.Helper
 
         public static bool? StringToBoolNullable(String value)
         {
-            bool dateTime;
-            if (TryStringToBool(value, out dateTime))
+            bool boolean;
+            if (TryStringToBool(value, out boolean))
             {
-                return dateTime;
+                return boolean;
             }
             return null;
         }

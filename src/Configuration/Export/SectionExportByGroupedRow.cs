@@ -32,8 +32,7 @@ namespace Alrato.Telamon.Framework.General.Configuration.Export
 			var nameValues = new TDictionaryType();
 			var rowType = typeof (TRowType);
 			var groupType = typeof (TGroupType);
-			// Despite its name, these are the group's properties carrying a default value.
-			var rowDefaultProperties = groupType.GetPropertiesWithAttribute<DefaultValueAttribute>();
+			var groupDefaultProperties = groupType.GetPropertiesWithAttribute<DefaultValueAttribute>();
 			var childRowDefaultProperties = rowType.GetPropertiesWithAttribute<DefaultValueAttribute>();
 			// Matched by interface name only, so any same-named interface with other type
 			// arguments also counts.
@@ -43,7 +42,7 @@ namespace Alrato.Telamon.Framework.General.Configuration.Export
 				var groupValue = new TGroupType();
 
 				// Defaults are applied first so that XML attributes can override them.
-				foreach (PropertyInfo property in rowDefaultProperties)
+				foreach (PropertyInfo property in groupDefaultProperties)
 					property.SetValue(groupValue, property.GetAttribute<DefaultValueAttribute>().Value, null);
 
 				foreach (XmlAttribute groupAtt in groupNode.Attributes)

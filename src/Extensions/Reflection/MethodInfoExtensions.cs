@@ -12,22 +12,22 @@ namespace Alrato.Telamon.Framework.General.Extensions.Reflection
         /// Returns true if TAttribute assigned to MemberInfo
         /// </summary>
         /// <typeparam name="TAttribute">the type of the attribute that must be retrieved</typeparam>
-        /// <param name="pi">the object's type</param>
+        /// <param name="mi">the method</param>
         /// <returns></returns>
-        public static bool HasAttribute<TAttribute>(this MethodInfo pi) where TAttribute : Attribute
+        public static bool HasAttribute<TAttribute>(this MethodInfo mi) where TAttribute : Attribute
         {
-            return GetAttribute<TAttribute>(pi) != null;
+            return GetAttribute<TAttribute>(mi) != null;
         }
 
         /// <summary>
         /// Retrieve the list of attribute of a given type associated to the given method.
         /// </summary>
         /// <typeparam name="TAttribute">the type of the attribute that must be retrieved</typeparam>
-        /// <param name="pi">the object's type</param>
+        /// <param name="mi">the method</param>
         /// <returns>Attribute instance of type TAttribute</returns>
-        public static TAttribute[] GetAttributes<TAttribute>(this MethodInfo pi) where TAttribute : Attribute
+        public static TAttribute[] GetAttributes<TAttribute>(this MethodInfo mi) where TAttribute : Attribute
         {
-            TAttribute[] result = (TAttribute[])pi.GetCustomAttributes(typeof(TAttribute), true);
+            TAttribute[] result = (TAttribute[])mi.GetCustomAttributes(typeof(TAttribute), true);
             return result;
         }
 
@@ -35,11 +35,11 @@ namespace Alrato.Telamon.Framework.General.Extensions.Reflection
         /// Retrieve the first attribute of a given type associated to the given method.
         /// </summary>
         /// <typeparam name="TAttribute">the type of the attribute that must be retrieved</typeparam>
-        /// <param name="pi">the object's type</param>
+        /// <param name="mi">the method</param>
         /// <returns>Attribute instance of type TAttribute</returns>
-        public static TAttribute GetAttribute<TAttribute>(this MethodInfo pi) where TAttribute : Attribute
+        public static TAttribute GetAttribute<TAttribute>(this MethodInfo mi) where TAttribute : Attribute
         {
-            TAttribute[] result = GetAttributes<TAttribute>(pi);
+            TAttribute[] result = GetAttributes<TAttribute>(mi);
             if (result == null || result.Length == 0)
             {
                 return null;

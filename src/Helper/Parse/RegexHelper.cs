@@ -41,13 +41,13 @@ namespace Alrato.Telamon.Framework.General.Helper.Parse
             if (matchResults.Success)
             {
                 //  group 0 is included as well, its value is the whole match
-                int includeZero = 0;
+                int groupNumber = 0;
 
                 foreach (Group groupObject in matchResults.Groups)
                 {
-                    String pcGroupName = searchRegex.GroupNameFromNumber(includeZero);
-                    namedValues.Add(pcGroupName, matchResults.Groups[pcGroupName].Value);
-                    includeZero++;
+                    String groupName = searchRegex.GroupNameFromNumber(groupNumber);
+                    namedValues.Add(groupName, matchResults.Groups[groupName].Value);
+                    groupNumber++;
                 }
             }
 
