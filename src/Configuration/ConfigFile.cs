@@ -21,7 +21,7 @@ namespace Alrato.Telamon.Framework.General.Configuration
 			{
 				Assembly assembly = Assembly.GetEntryAssembly();
 				if (assembly != null)
-					return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.GetFileName(Assembly.GetEntryAssembly().GetName().Name) + ".exe.config");
+					return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.GetFileName(assembly.GetName().Name) + ".exe.config");
 				// Hosts without an entry assembly, such as a hosted service, land here.
 				throw new Exception("Case not Implemented when from AppServer Service.svc is run");
 			}

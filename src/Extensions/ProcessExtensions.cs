@@ -22,14 +22,14 @@ namespace Alrato.Telamon.Framework.General.Extensions
             process.EnableRaisingEvents = true;
 
             if (standardOutputHandler != null)
-                process.OutputDataReceived += new DataReceivedEventHandler(standardOutputHandler);
+                process.OutputDataReceived += standardOutputHandler;
 
             if (standardErrorHandler != null)
             {
                 // Standard error is redirected only when a handler exists, so it otherwise stays
                 // attached to the parent.
                 process.StartInfo.RedirectStandardError = true;
-                process.ErrorDataReceived += new DataReceivedEventHandler(standardErrorHandler);
+                process.ErrorDataReceived += standardErrorHandler;
             }
 
             process.Start();

@@ -22,8 +22,7 @@ namespace Alrato.Telamon.Framework.General.Timers
         public SystemTimer()
         {
             AutoResetEvent are = new AutoResetEvent(false);
-            TimerCallback tcb = new TimerCallback(OnTick);
-            timer = new Timer(tcb, are, Timeout.Infinite, Timeout.Infinite);
+            timer = new Timer(OnTick, are, Timeout.Infinite, Timeout.Infinite);
         }
 
         private void OnTick(object state)

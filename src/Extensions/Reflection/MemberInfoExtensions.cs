@@ -29,8 +29,7 @@ namespace Alrato.Telamon.Framework.General.Extensions.Reflection
         /// <returns>Attribute instances of type TAttribute</returns>
         public static TAttribute[] GetAttributes<TAttribute>(this MemberInfo mi) where TAttribute : Attribute
         {
-            TAttribute[] result = (TAttribute[])mi.GetCustomAttributes(typeof(TAttribute), true);
-            return result;
+            return (TAttribute[])mi.GetCustomAttributes(typeof(TAttribute), true);
         }
 
         /// <summary>

@@ -27,8 +27,7 @@ namespace Alrato.Telamon.Framework.General.Extensions.Reflection
         /// <returns>Attribute instance of type TAttribute</returns>
         public static TAttribute[] GetAttributes<TAttribute>(this MethodInfo mi) where TAttribute : Attribute
         {
-            TAttribute[] result = (TAttribute[])mi.GetCustomAttributes(typeof(TAttribute), true);
-            return result;
+            return (TAttribute[])mi.GetCustomAttributes(typeof(TAttribute), true);
         }
 
         /// <summary>

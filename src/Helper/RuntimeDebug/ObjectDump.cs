@@ -16,11 +16,7 @@ namespace Alrato.Telamon.Framework.General.Helper.RuntimeDebug
                 return sb.ToString();
             }
 
-            PropertyInfo[] arrayPropertyInfo;
-
-            arrayPropertyInfo = obj.GetType().GetProperties();
-
-            foreach (PropertyInfo objPropInfo in arrayPropertyInfo)
+            foreach (PropertyInfo objPropInfo in obj.GetType().GetProperties())
             {
                 object objValue = objPropInfo.GetValue(obj, null);
 
